@@ -205,17 +205,17 @@ public class Mennu_manager : MonoBehaviour
 		else
 			back_btn.SetActive(true);
 
-		if (Input.GetKeyDown(KeyCode.Escape) && !menu_ui.activeInHierarchy)
+		if (Input.GetKeyDown(KeyCode.Escape) && pannels[2].activeInHierarchy)
+		{
+			Exit_No();
+		}
+		else if (Input.GetKeyDown(KeyCode.Escape) && !menu_ui.activeInHierarchy)
 		{
 			Back();
 		}
 		else if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			Exit();
-		}
-		else if (Input.GetKeyDown(KeyCode.Escape) && pannels[2].activeInHierarchy)
-		{
-			Exit_No();
 		}
 
 		// Car 0 needs no purchase, so it never shows the buy button or the price box.
@@ -336,8 +336,8 @@ public class Mennu_manager : MonoBehaviour
 	{
 		btnsound();
 		Curr_Car -= 1;
-		// When stepping back, index 1 shows 100000.
-		Cur_Car_PText.text = 100000 * Curr_Car + "";
+		// The price is 50000 per index step, as in next_Car, so index 1 shows 50000.
+		Cur_Car_PText.text = 50000 * Curr_Car + "";
 		Cars[Curr_Car].SetActive(true);
 		Cars[Curr_Car + 1].SetActive(false);
 		if (PlayerPrefs.GetString("car" + Curr_Car) == "Buy")

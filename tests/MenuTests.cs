@@ -121,6 +121,7 @@ public class MenuTests
 		Assert.Equal("100000", menu.Cur_Car_PText.text);
 		Assert.True(On(menu.play_btn, menu.Buy_btn) && On(menu.previous_btn, menu.next_btn));
 		scene.Run("previous_car");
+		Assert.Equal("50000", menu.Cur_Car_PText.text);
 		Assert.True(On(menu.Cars[1], menu.Cars[2]) && On(menu.Buy_btn, menu.play_btn));
 	}
 
@@ -154,7 +155,9 @@ public class MenuTests
 		scene.Run("Exit_No");
 		Assert.True(On(scene.menu.menu_ui, scene.menu.pannels[2]));
 		scene.Run("Escape");
-		Assert.True(On(scene.menu.pannels[2], scene.menu.menu_ui) && !scene.quit);
+		Assert.True(On(scene.menu.pannels[2], scene.menu.menu_ui));
+		scene.Run("Escape");
+		Assert.True(On(scene.menu.menu_ui, scene.menu.pannels[2]) && !scene.quit);
 		scene.Run("Exit_Yes");
 		Assert.True(scene.quit);
 	}
