@@ -371,7 +371,6 @@ public class Mennu_manager : MonoBehaviour
 			total_Cash_text.text = PlayerPrefs.GetInt("TotalCash") + "";
 			Buy_btn.SetActive(false);
 			play_btn.SetActive(true);
-			Cur_Car_PText.IsDestroyed();
 		}
 	}
 

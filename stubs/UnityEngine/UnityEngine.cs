@@ -237,12 +237,6 @@ namespace UnityEngine.UI
 	public class Text : Component
 	{
 		public string text = "";
-
-		// Nothing is destroyed in this stand-in.
-		public bool IsDestroyed()
-		{
-			return false;
-		}
 	}
 }
 
