@@ -246,7 +246,7 @@ public class Mennu_manager : MonoBehaviour
 			for (int i = 0; i <= PlayerPrefs.GetInt("T_levels"); i++)
 			{
 				print(PlayerPrefs.GetInt("T_levels"));
-				Tlevels[i].GetComponent<Button>().interactable = true;
+				Tlevels[i].interactable = true;
 			}
 		}
 		else if (pannels[1].activeInHierarchy == true)
@@ -254,7 +254,7 @@ public class Mennu_manager : MonoBehaviour
 			// Same rule for challenges: C_levels must stay below Clevels.Length.
 			for (int i = 0; i <= PlayerPrefs.GetInt("C_levels"); i++)
 			{
-				Clevels[i].GetComponent<Button>().interactable = true;
+				Clevels[i].interactable = true;
 			}
 		}
 	}
