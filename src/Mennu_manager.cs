@@ -290,7 +290,9 @@ public class Mennu_manager : MonoBehaviour
 			pannels[1].SetActive(false);
 			Modes_pannel.SetActive(true);
 		}
-		// Every Back resets the selection index to the free car.
+		// Every Back resets the selection to the free car, and shows that car.
+		Cars[Curr_Car].SetActive(false);
+		Cars[0].SetActive(true);
 		Curr_Car = 0;
 	}
 
@@ -303,7 +305,8 @@ public class Mennu_manager : MonoBehaviour
 
 	public void Sett_Ok()
 	{
-		pannels[3].SetActive(true);
+		pannels[3].SetActive(false);
+		menu_ui.SetActive(true);
 	}
 
 	public void next_Car()
@@ -344,6 +347,7 @@ public class Mennu_manager : MonoBehaviour
 		{
 			Buy_btn.SetActive(false);
 			play_btn.SetActive(true);
+			car_cash_box.SetActive(false);
 		}
 		else
 		{
@@ -422,10 +426,10 @@ public class Mennu_manager : MonoBehaviour
 		{
 			case ShowResult.Finished:
 				Debug.Log("The ad was successfully shown.");
-				// Example: with totalcash 100, it becomes 200 and the saved total gains 200.
-				totalcash = totalcash * 2;
+				// Example: with 100 saved, the saved and the shown cash become 200.
+				totalcash = PlayerPrefs.GetInt("TotalCash") * 2;
 				total_Cash_text.text = totalcash + "";
-				PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") + totalcash);
+				PlayerPrefs.SetInt("TotalCash", totalcash);
 				break;
 
 			case ShowResult.Skipped:

@@ -123,6 +123,8 @@ public class MenuTests
 		scene.Run("previous_car");
 		Assert.Equal("50000", menu.Cur_Car_PText.text);
 		Assert.True(On(menu.Cars[1], menu.Cars[2]) && On(menu.Buy_btn, menu.play_btn));
+		scene.Run("Back");
+		Assert.True(On(menu.Cars[0], menu.Cars[1]));
 	}
 
 	[Theory]
@@ -144,6 +146,9 @@ public class MenuTests
 		MenuScene scene = Play("MS_Setting");
 		Assert.True(On(scene.menu.pannels[3], scene.menu.menu_ui));
 		scene.Run("Back");
+		Assert.True(On(scene.menu.menu_ui, scene.menu.pannels[3]));
+		scene.Run("MS_Setting");
+		scene.Run("Sett_Ok");
 		Assert.True(On(scene.menu.menu_ui, scene.menu.pannels[3]));
 	}
 
@@ -186,7 +191,7 @@ public class MenuTests
 	}
 
 	[Theory]
-	[InlineData(ShowResult.Finished, 300, "200")]
+	[InlineData(ShowResult.Finished, 200, "200")]
 	[InlineData(ShowResult.Skipped, 100, "100")]
 	public void RewardedAdDoublesCashOnlyWhenFinished(ShowResult result, int saved, string shown)
 	{
